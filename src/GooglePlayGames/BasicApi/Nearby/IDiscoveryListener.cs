@@ -1,0 +1,11 @@
+namespace GooglePlayGames.BasicApi.Nearby
+{
+    public interface IDiscoveryListener
+    {
+        void OnEndpointFound(EndpointDetails discoveredEndpoint);
+        /// <summary>
+        /// A lost endpoint is reported by its id only, not by its details.
+        /// </summary>
+        void OnEndpointLost(string lostEndpointId);
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class PowerUpChilli : PowerUp {
+	public float PowerUpSpeed = 8f;
+	public float PowerUpDuration = 0.8f;
+
+	int iAnimState = 4;
+	public AudioClip powerUpActivationSound;
+
+	iterateLine oBoss;
+	PowerUpButton oBtn;
+
+
+	void OnGUI () {
+
+		}
+
+	void Start()
+	{
+
+		oBoss = ((iterateLine)GameObject.FindObjectsOfType(typeof(iterateLine))[0]);
+		oBtn = this.gameObject.GetComponent<PowerUpButton>();
+	}
+
+	public override int GetPowerUpType () {
+		return 0;
+	}
+
+	public override void Activate () {
+		oBoss.DeactivateAllPowerups ();
+
+		oBtn.bInProgress = true;
+		oBtn.fProgressTimeStart = PowerUpDuration;
+		oBtn.fProgressTimeRemain = PowerUpDuration;
+
+		oBoss.ActivateSpeedChange (PowerUpDuration, this.PowerUpSpeed, iAnimState);
+
+		oBoss.playButtonSound(powerUpActivationSound);
+	}
+
+	public override void Deactivate () {
+		if (!oBtn.bIsUsed)
+			return;
+		if (!oBtn.bInProgress)
+			return;
+
+		oBtn.bInProgress = false;
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class PowerUpShield : PowerUp {
+
+	public float PowerUpDuration = 3f;
+
+	int iAnimState = 2;
+	int iShieldMask = 3;
+	public AudioClip powerUpActivationSound;
+
+	iterateLine oBoss;
+	PowerUpButton oBtn;
+
+	// Use this for initialization
+	void Start () {
+		
+		oBoss = (iterateLine) GameObject.FindObjectsOfType(typeof(iterateLine))[0];
+		oBtn = this.gameObject.GetComponent<PowerUpButton>();
+	}
+
+	public override int GetPowerUpType () {
+		return 1;
+	}
+
+	public override void Activate () {
+		oBoss.DeactivateAllPowerups ();
+
+		oBtn.bInProgress = true;
+		oBtn.fProgressTimeStart = PowerUpDuration;
+		oBtn.fProgressTimeRemain = PowerUpDuration;
+
+		oBoss.ActivateShield (PowerUpDuration, iShieldMask, iAnimState);
+
+		oBoss.playButtonSound (powerUpActivationSound);
+	}
+
+	public override void Deactivate () {
+		if (!oBtn.bIsUsed)
+			return;
+		if (!oBtn.bInProgress)
+			return;
+
+		oBtn.bInProgress = false;
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
