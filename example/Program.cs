@@ -13,6 +13,8 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    static bool s_bHeld;
+
     public static void Main(string[] args)
     {
         if (args.Length > 0)
@@ -27,7 +29,6 @@ public static class Program
     /// <summary>Runs the player's commands until the end of the input.</summary>
     public static void Play(TextReader input)
     {
-        bool bHeld = false;
         string sLine;
         while ((sLine = input.ReadLine()) != null)
         {
@@ -40,8 +41,8 @@ public static class Program
                 case "down":
                 case "move":
                 case "up":
-                    bHeld = words[0] == "up" ? false : (words[0] == "down" || bHeld);
-                    EngineHost.SetPointer(float.Parse(words[1]), float.Parse(words[2]), bHeld);
+                    s_bHeld = words[0] == "down" || (words[0] == "move" && s_bHeld);
+                    EngineHost.SetPointer(float.Parse(words[1]), float.Parse(words[2]), s_bHeld);
                     EngineHost.Step();
                     break;
                 case "wait":
