@@ -46,4 +46,22 @@ public abstract class GameTest : IDisposable
     protected static T Find<T>(string sName) { return GameObject.Find(sName).GetComponent<T>(); }
 
     protected static MetricsManager Metrics { get { return MetricsManager.control; } }
+
+    protected static iterateLine Iggy { get { return Find<iterateLine>("IterateLine"); } }
+    protected static bool Running { get { return Iggy.GetComponent<SpriteRenderer>().enabled; } }
+    protected static Vector3 IggyAt { get { return Iggy.transform.position; } }
+
+    /// <summary>The level, with what a test adds to it as it loads.</summary>
+    protected static void LoadLevel(string sScene = "World1-1", System.Action add = null)
+    {
+        System.Action<Scene, LoadSceneMode> onLoaded = (scene, mode) => add?.Invoke();
+        SceneManager.sceneLoaded += onLoaded;
+        Load(sScene);
+        SceneManager.sceneLoaded -= onLoaded;
+    }
+
+    /// <summary>Around the wall, over the survivors, to the exit.</summary>
+    protected static void DrawPath() { Play("down 360 540", "move 360 840", "move 1560 840", "move 1560 540", "up 1560 540", "wait 2"); }
+
+    protected static void PressPlay() { Tap(87, 993); }
 }
