@@ -593,7 +593,7 @@ public class MetricsManager : MonoBehaviour {
             Destroy(gameObject);
         }
 
-        oAds = GetComponent<UnityAdsButton>();
+        oAds = control.GetComponent<UnityAdsButton>();
         fLastRecordAt = Time.fixedTime;
 
         LoadGame();

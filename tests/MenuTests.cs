@@ -162,6 +162,7 @@ public class MenuTests : GameTest
     public void EveryThirdVictoryOrTenthDeathOutsideWorldsOneAndTwoArmsAnAd()
     {
         Load("Boot", 2);
+        Load("Boot", 2);
         UnityAdsButton ads = Metrics.GetComponent<UnityAdsButton>();
         for (int i = 0; i < 3; i++)
             Record(() => Metrics.RecordVictory("World2-1"));
@@ -177,6 +178,16 @@ public class MenuTests : GameTest
             Record(() => Metrics.RecordVictory("World3-1"));
         Assert.False(ads.bAdTrapSet);
         Record(() => Metrics.RecordVictory("World3-1"));
+        Assert.True(ads.bAdTrapSet);
+
+        Tap(100, 100);
+        for (int i = 0; i < 10 && !ads.bAdTrapSet; i++)
+            Record(() => Metrics.RecordDeath("World4-2"));
+        Tap(100, 100);
+        for (int i = 0; i < 9; i++)
+            Record(() => Metrics.RecordDeath("World4-2"));
+        Assert.False(ads.bAdTrapSet);
+        Record(() => Metrics.RecordDeath("World4-2"));
         Assert.True(ads.bAdTrapSet);
     }
 
