@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        public const float FrameTime = 1f / 60f;
+        const float FrameTime = 1f / 60f;
 
         internal static List<GameObject> s_Objects = new List<GameObject>();
         static List<Object> s_PendingDestroy = new List<Object>();
@@ -118,13 +118,9 @@ namespace UnityEngine
             AwakeAndStart();
             Contacts();
             MouseMessages();
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_bStarted && mb.enabled && IsLive(mb))
-                    Call(mb, "Update", null);
+            CallStarted("Update");
             StepRoutines(false);
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.m_bStarted && mb.enabled && IsLive(mb))
-                    Call(mb, "OnGUI", null);
+            CallStarted("OnGUI");
 
             StepRoutines(true);
             DestroyPending();
@@ -151,6 +147,13 @@ namespace UnityEngine
                         bRan = true;
                     }
             }
+        }
+
+        static void CallStarted(string sMethod)
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (mb.m_bStarted && mb.enabled && IsLive(mb))
+                    Call(mb, sMethod, null);
         }
 
         static void Awake(MonoBehaviour mb)
