@@ -64,4 +64,11 @@ public abstract class GameTest : IDisposable
     protected static void DrawPath() { Play("down 360 540", "move 360 840", "move 1560 840", "move 1560 540", "up 1560 540", "wait 2"); }
 
     protected static void PressPlay() { Tap(87, 993); }
+
+    /// <summary>Draws the path and starts the run.</summary>
+    protected static void Run()
+    {
+        DrawPath();
+        PressPlay();
+    }
 }

@@ -87,12 +87,6 @@ public class HazardTests : GameTest
         oLight.AddComponent<SearchLight>().CopZombie = cop;
     }
 
-    static void Run()
-    {
-        DrawPath();
-        PressPlay();
-    }
-
     [Fact]
     public void WalkerWalksItsPointsAsALoopFacingItsWay()
     {

@@ -30,8 +30,7 @@ public class LevelTests : GameTest
     public void PlayRunsIggyAlongThePathAndTheNextPressStopsIt()
     {
         LoadLevel();
-        DrawPath();
-        PressPlay();
+        Run();
         Assert.True(Running);
         Assert.False(Find<SpriteRenderer>("StartSquare").enabled);
         Assert.Equal(1000f, Find<DrawLine>("DrawLine").transform.position.x);
@@ -56,8 +55,7 @@ public class LevelTests : GameTest
     public void SurvivorsAreCollectedOnTouchAndComeBackOnStop()
     {
         LoadLevel();
-        DrawPath();
-        PressPlay();
+        Run();
         EngineHost.Step(75);
         Survivor first = Object.FindObjectsOfType<Survivor>()[0];
         Assert.True(first.Grabbed());
@@ -75,8 +73,7 @@ public class LevelTests : GameTest
     public void VictoryRecordsTheRunShowsItsStarsAndNextLoadsTheNextLevel()
     {
         LoadLevel();
-        DrawPath();
-        PressPlay();
+        Run();
         EngineHost.Step(600);
         VictoryScreen screen = Object.FindObjectOfType<VictoryScreen>();
         Assert.True(screen.gameObject.activeSelf);
@@ -99,8 +96,7 @@ public class LevelTests : GameTest
     public void VictoryBeforeALockedLevelShowsFinishAndNextGoesToTheMenu()
     {
         LoadLevel("World1-9");
-        DrawPath();
-        PressPlay();
+        Run();
         EngineHost.Step(600);
         Assert.Equal("finish", Object.FindObjectOfType<VictoryScreen>().nextButton.GetComponent<SpriteRenderer>().sprite.name);
         Tap(660, 340);
@@ -131,8 +127,7 @@ public class LevelTests : GameTest
     public void TouchingAnEnemyKillsIggyOnceLeavingAGhost()
     {
         LoadLevel(add: () => GameScenes.MakeHazard("Blocker", -6f, 2f, 0.8f));
-        DrawPath();
-        PressPlay();
+        Run();
         EngineHost.Step(60);
         Assert.False(Running);
         Assert.Equal(1, Metrics.iTotalDeaths);
@@ -214,8 +209,7 @@ public class LevelTests : GameTest
     public void PowerUpsWorkOnceARunForTheirDurationAndANewOneEndsTheOthers()
     {
         LoadLevel(add: () => Iggy.powerUpBootUses = Iggy.powerUpMaskUses = 1);
-        DrawPath();
-        PressPlay();
+        Run();
         PowerUpButton[] buttons = Object.FindObjectsOfType<PowerUpButton>().OrderBy(b => b.PowerUpNumber).ToArray();
         Assert.Equal(new[] { "powerUpChilli", "powerUpFreeze", "powerUpShield", "powerUpBoots", "powerUpMask" }, buttons.Select(b => b.name.Replace("(Clone)", "")));
         EngineHost.Step(30);
@@ -256,8 +250,7 @@ public class LevelTests : GameTest
     public void TurboBoostSpeedsUpAndOverloadsPastAFullBarUntilItDrains()
     {
         LoadLevel();
-        DrawPath();
-        PressPlay();
+        Run();
         EngineHost.Step(30);
         ButtonBoost boost = Object.FindObjectOfType<ButtonBoost>();
         Tap(1789, 131);
