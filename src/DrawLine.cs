@@ -114,7 +114,7 @@ public class DrawLine : MonoBehaviour {
 			_rb2D.MovePosition(mousePos);
 			
 			// get position of the last line end point
-			if (pointsList.Count > 1) {
+			if (pointsList.Count > 0) {
 				linePos = pointsList[pointsList.Count - 1];
 			} else {
 				linePos = this.transform.position;
@@ -149,7 +149,7 @@ public class DrawLine : MonoBehaviour {
 				// invalidate line if collision occurs
 				
 				// undraw
-				if (pointsList.Count > 1) {
+				if (pointsList.Count > 0) {
 					this.transform.position = pointsList[pointsList.Count - 1];
 				}
 				

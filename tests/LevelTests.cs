@@ -16,6 +16,11 @@ public class LevelTests : GameTest
         PressPlay();
         Assert.False(Running);
 
+        Play("down 360 540", "move 1560 540", "up 1560 540", "wait 2");
+        Assert.Equal(new[] { new Vector3(-6f, 0f, 0f) }, pen.pointsList);
+        PressPlay();
+        Assert.False(Running);
+
         Play("down 360 540");
         Assert.Single(pen.pointsList);
         Play("move 360 840", "move 1560 840", "move 1560 540", "up 1560 540", "wait 2");
