@@ -503,7 +503,7 @@ namespace UnityEngine
             get
             {
                 if (s_sPersistentDataPath == null)
-                    s_sPersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "Iggy");
+                    s_sPersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity3d", "Iggy");
                 Directory.CreateDirectory(s_sPersistentDataPath);
                 return s_sPersistentDataPath;
             }
