@@ -20,9 +20,9 @@ public class GrabberTimer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The grabber is on while no timed speed change runs. This only acts when isOn is out of
-		// step with that, so sprite and collider change once per switch.
-		if (player.triggerGrabber () == isOn) {
+		// This only acts when triggerGrabber() differs from the stored state, so sprite and
+		// collider change once per switch.
+		if (player.triggerGrabber () != isOn) {
 			isOn = !isOn;
 			if (isOn) {
 				selfSprite.sprite = onSprite;

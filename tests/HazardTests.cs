@@ -265,7 +265,7 @@ public class HazardTests : GameTest
     }
 
     [Fact]
-    public void GrabberIsOnUnlessASpeedPowerUpRuns()
+    public void GrabberIsOffOnAPlainRunAndOnWhileASpeedPowerUpRuns()
     {
         GameObject oGrabber = null;
         LoadLevel(add: () =>
@@ -277,16 +277,24 @@ public class HazardTests : GameTest
             oGrabber.GetComponent<SpriteRenderer>().sprite = grabber.onSprite;
         });
         Collider2D box = oGrabber.GetComponent<Collider2D>();
+        SpriteRenderer sprite = oGrabber.GetComponent<SpriteRenderer>();
         Run();
-        EngineHost.Step(30);
-        Assert.True(box.enabled);
-        Assert.Equal("on", oGrabber.GetComponent<SpriteRenderer>().sprite.name);
-        Tap(97, 97);
-        Assert.False(box.enabled);
-        Assert.Equal("off", oGrabber.GetComponent<SpriteRenderer>().sprite.name);
-        EngineHost.Step(48);
+        EngineHost.Step(150);
         Assert.True(Running);
+        Assert.True(IggyAt.x > -5f);
+        Assert.False(box.enabled);
+        Assert.Equal("off", sprite.sprite.name);
+
+        PressPlay();
+        PressPlay();
+        Tap(97, 97);
         Assert.True(box.enabled);
+        Assert.Equal("on", sprite.sprite.name);
+        EngineHost.Step(30);
+        Assert.False(Running);
+        Assert.Equal(1, Metrics.iTotalDeaths);
+        Assert.False(box.enabled);
+        Assert.Equal("off", sprite.sprite.name);
     }
 
     [Fact]
