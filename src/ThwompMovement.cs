@@ -47,7 +47,7 @@ public class ThwompMovement : MonoBehaviour {
 	void Start () {
 
 		if (pointsList == null)
-			pointsList.Add(transform.position);
+			pointsList = new List<Vector3> { transform.position };
 		// Uses the first iterateLine found and throws if none exists.
 		oIggy = (FindObjectsOfType(typeof(iterateLine)) as iterateLine[])[0];
 		zombieMask = 1025;
@@ -94,13 +94,16 @@ public class ThwompMovement : MonoBehaviour {
         tempPos = transform.position;
         nextHop = Vector3.Distance(pointsList[newpos], tempPos);
         // Each passed waypoint uses up its distance. A budget of 1.5 with 1.0 to the next point
-        // leaves 0.5 along the following leg.
-        while (move >= nextHop)
+        // leaves 0.5 along the following leg. Points that all stand in one place are left after a
+        // round trip of empty hops.
+        int iEmptyHops = 0;
+        while (move >= nextHop && iEmptyHops < 2 * pointsList.Count)
         {
             move -= nextHop;
             tempPos = pointsList[newpos];
 			nextPoint();
             nextHop = Vector3.Distance(pointsList[newpos], tempPos);
+            iEmptyHops = nextHop > 0 ? 0 : iEmptyHops + 1;
         }
 
         transform.position = Vector3.MoveTowards(tempPos, pointsList[newpos], move);

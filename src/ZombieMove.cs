@@ -17,7 +17,7 @@ public class ZombieMove : MonoBehaviour
     void Start()
     {
 		if (pointsList == null)
-			pointsList.Add(transform.position);
+			pointsList = new List<Vector3> { transform.position };
     }
     // Update is called once per frame
     void Update()
@@ -31,14 +31,17 @@ public class ZombieMove : MonoBehaviour
         move += speed * Time.deltaTime;
         tempPos = transform.position;
         nextHop = Vector3.Distance(pointsList[position], tempPos);
-        // The strict > means landing exactly on a point keeps it as the current target.
-        while (move > nextHop)
+        // The strict > means landing exactly on a point keeps it as the current target. A loop of
+        // points that all stand in one place is left after one round of empty hops.
+        int iEmptyHops = 0;
+        while (move > nextHop && iEmptyHops < pointsList.Count)
         {
             move = move - nextHop;
             tempPos = pointsList[position];
             // Wraps so the path loops from the last point back to the first.
             position = (position + 1) % pointsList.Count;
             nextHop = Vector3.Distance(pointsList[position], tempPos);
+            iEmptyHops = nextHop > 0 ? 0 : iEmptyHops + 1;
         }
 
 

@@ -90,7 +90,8 @@ public class HazardTests : GameTest
     [Fact]
     public void WalkerWalksItsPointsAsALoopFacingItsWay()
     {
-        LoadLevel();
+        Transform still = null;
+        LoadLevel(add: () => still = Walker(GameScenes.MakeHazard("Still", 8.5f, -2f, 0.8f), 0.5f, new Vector3(8.5f, -2f, 0f)).transform);
         Transform zombie = GameObject.Find("Zombie").transform;
         float x = zombie.position.x;
         EngineHost.Step(60);
@@ -99,6 +100,7 @@ public class HazardTests : GameTest
         EngineHost.Step(720);
         Assert.Equal(-1f, zombie.up.x, 3);
         Assert.InRange(zombie.position.x, 2f, 3f);
+        Assert.Equal(new Vector3(8.5f, -2f, 0f), still.position);
     }
 
     [Fact]
@@ -125,8 +127,8 @@ public class HazardTests : GameTest
     [Fact]
     public void ThwompWaitsChargesBackAndForthThenWalksHomeAndWaits()
     {
-        ThwompMovement thwomp = null;
-        LoadLevel(add: () => thwomp = Thwomp(1.5f));
+        ThwompMovement thwomp = null, still = null;
+        LoadLevel(add: () => { thwomp = Thwomp(1.5f); still = Thwomp(-2f); still.pointsList.RemoveAt(1); });
         Animator state = thwomp.GetComponent<Animator>();
         Run();
         EngineHost.Step(40);
@@ -139,6 +141,7 @@ public class HazardTests : GameTest
         EngineHost.Step(600);
         Assert.Equal(0, state.GetInteger("chargerState"));
         Assert.Equal(new Vector3(-3f, 1.5f, 0f), thwomp.transform.position, new VectorEquality(0.02f));
+        Assert.Equal(new Vector3(-3f, -2f, 0f), still.transform.position);
     }
 
     [Fact]
