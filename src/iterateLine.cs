@@ -437,7 +437,7 @@ public class iterateLine : MonoBehaviour
  		isActive = !isActive; 
 		// The start square and the drawn line show only while stopped, and the creature sprite
 		// only while running.
-		oStartSquare.enabled = !isActive;
+		oStartSquare.enabled = !isActive || forceStop;
 		if (forceStop)
 		{
 			isActive = false;
