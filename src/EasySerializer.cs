@@ -42,8 +42,15 @@ public class EasySerializer
 	    
 	    BinaryFormatter bFormatter = new BinaryFormatter();
 	    bFormatter.Binder = new VersionDeserializationBinder();  
-	    object objectToSerialize = bFormatter.Deserialize(stream);
-	    stream.Close();
+	    object objectToSerialize;
+	    try
+	    {
+	        objectToSerialize = bFormatter.Deserialize(stream);
+	    }
+	    finally
+	    {
+	        stream.Close();
+	    }
 
 	    
 
