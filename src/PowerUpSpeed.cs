@@ -41,9 +41,9 @@ public class PowerUpSpeed : MonoBehaviour {
 
 	private IEnumerator SpawnBlob() {
 		GetComponent<Animation>().Play("SpawnStart");
-		yield return new WaitForSeconds(GetComponent<Animation> ()["SpawnStart"].length * GetComponent<Animation> ()["SpawnStart"].speed);
+		yield return new WaitForSeconds(GetComponent<Animation> ()["SpawnStart"].length / GetComponent<Animation> ()["SpawnStart"].speed);
 		GetComponent<Animation>().Play("SpawnEnd");
-		yield return new WaitForSeconds(GetComponent<Animation> ()["SpawnEnd"].length * GetComponent<Animation> ()["SpawnEnd"].speed / 2);
+		yield return new WaitForSeconds(GetComponent<Animation> ()["SpawnEnd"].length / GetComponent<Animation> ()["SpawnEnd"].speed / 2);
 		// The blob appears partway through SpawnEnd, slightly above this object.
 		Instantiate (blob, transform.position + new Vector3 (0, 0.1f, 0), Quaternion.Euler(0,0,0));
 		spawnSmoke.GetComponent<ParticleEmitter>().Emit();
