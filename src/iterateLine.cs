@@ -435,13 +435,13 @@ public class iterateLine : MonoBehaviour
 			audioSource.Stop();
 		}
  		isActive = !isActive; 
-		// The start square and the drawn line show only while stopped, and the creature sprite
-		// only while running.
-		oStartSquare.enabled = !isActive || forceStop;
 		if (forceStop)
 		{
 			isActive = false;
 		}
+		// The start square and the drawn line show only while stopped, and the creature sprite
+		// only while running.
+		oStartSquare.enabled = !isActive;
 		Debug.Log(isActive.ToString());
 
 		position = 0;
