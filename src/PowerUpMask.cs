@@ -5,7 +5,7 @@ public class PowerUpMask : PowerUp {
 	public float PowerUpDuration = 3f;
 
 	int iAnimState = 5;
-	int iShieldMask = 16;
+	int iShieldMask = (int) powerupType.NegateChargers;
 	public AudioClip powerUpActivationSound;
 
 	iterateLine oBoss;

@@ -22,8 +22,8 @@ public class SearchLight : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		// The light ignores the player while bit value 16 of iShieldActiveMask is set.
-		if ((targetline.iShieldActiveMask & 16) != 0) return;
+		// The light ignores the player while the NegateChargers bit of iShieldActiveMask is set.
+		if ((targetline.iShieldActiveMask & (int) powerupType.NegateChargers) != 0) return;
 		if (other != targetline.GetComponent<Collider2D>())
 			return;
 
@@ -34,7 +34,7 @@ public class SearchLight : MonoBehaviour {
 	
     void OnTriggerStay2D(Collider2D other)
 	{
-		if ((targetline.iShieldActiveMask & 16) != 0) return;
+		if ((targetline.iShieldActiveMask & (int) powerupType.NegateChargers) != 0) return;
 		if (other != targetline.GetComponent<Collider2D>())
 			return;
 

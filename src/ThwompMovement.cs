@@ -185,8 +185,8 @@ public class ThwompMovement : MonoBehaviour {
 	
 	private bool iSeeYou(Vector3 Start, Vector3 direction)
 	{
-		// Blind while bit value 16 of the player's iShieldActiveMask is set.
-		if ((oIggy.iShieldActiveMask&16)!=0) return false;
+		// Blind while the NegateChargers bit of the player's iShieldActiveMask is set.
+		if ((oIggy.iShieldActiveMask & (int) powerupType.NegateChargers)!=0) return false;
 		hit = Physics2D.Raycast(Start,  direction, Mathf.Infinity, zombieMask);
 		// The player is matched by name, because the rigidbody's string form includes its
 		// GameObject name.
