@@ -12,7 +12,7 @@ public class PauseMenuButton : MonoBehaviour {
 	// Use this for initialization
 	private void Start()
 	{
-		this.uiMask = 32;
+		this.uiMask = 1 << LayerMask.NameToLayer("UI");
 	}
 
 	// Update is called once per frame

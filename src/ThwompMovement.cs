@@ -50,7 +50,7 @@ public class ThwompMovement : MonoBehaviour {
 			pointsList = new List<Vector3> { transform.position };
 		// Uses the first iterateLine found and throws if none exists.
 		oIggy = (FindObjectsOfType(typeof(iterateLine)) as iterateLine[])[0];
-		zombieMask = 1025;
+		zombieMask = (1 << 0) | (1 << 10);
 		animator = GetComponent<Animator>();
         hitBox = GetComponent<BoxCollider2D>();
         hitBox.offset = new Vector2(hitBox.offset.x, idleCollisionBoxYOffset);

@@ -22,7 +22,7 @@ public class ZombieLazer : MonoBehaviour {
 	RaycastHit2D hit;
 	// Use this for initialization
 	void Start () {
-		zombieMask = 1025;
+		zombieMask = (1 << 0) | (1 << 10);
 		// Uses the first iterateLine found and throws if none exists.
 		oIggy = (FindObjectsOfType(typeof(iterateLine)) as iterateLine[])[0];
         spits = new GameObject[spitsToSpawn];
