@@ -35,8 +35,8 @@ public class ButtonPause : MonoBehaviour {
 		oBoss = FindObjectsOfType<iterateLine>()[0];
 		PauseScreenRect = new Rect (0, 
 		                            0, 
-		                            (float) Screen.width, 
-		                            (float) Screen.height);
+		                            Screen.width, 
+		                            Screen.height);
 
 	}
 	

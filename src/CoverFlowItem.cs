@@ -56,8 +56,7 @@ public class CoverFlowItem : MonoBehaviour {
 				if (metricsManager.IsWorldUnlocked (world))
 					SendMessageUpwards ("LoadWorld", world);
 			} else {
-				Vector3 position = transform.position;
-				SendMessageUpwards ("StartAnimation", position);
+				SendMessageUpwards ("StartAnimation", transform.position);
 			}
 		}
 	}

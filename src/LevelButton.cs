@@ -82,8 +82,7 @@ public class LevelButton : MonoBehaviour {
 					SendMessageUpwards ("LoadLevel", level);
 				}
 			} else {
-				Vector3 position = transform.position;
-				SendMessageUpwards ("StartAnimation", position);
+				SendMessageUpwards ("StartAnimation", transform.position);
 			}
 		}
 	}

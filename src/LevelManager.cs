@@ -29,8 +29,7 @@ public class LevelManager : MonoBehaviour {
 	void Awake() {
 		if (tutorialAnimation != null) {
 			// Initialise tutorial if necessary
-			Animator temp = tutorial.GetComponentInChildren<Animator>();
-			temp.runtimeAnimatorController = (RuntimeAnimatorController)tutorialAnimation;
+			tutorial.GetComponentInChildren<Animator>().runtimeAnimatorController = tutorialAnimation;
 			tutorial.GetComponentInChildren<TutFinishButton>().oBoss = oBoss;
 		}
 	}

@@ -38,7 +38,7 @@ public class LevelSelectMenu : MonoBehaviour {
 		levelCoverFlow.radius = 0;
 		
 		isDone = 0.5f;
-		loadingRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
+		loadingRect = new Rect(0, 0, Screen.width, Screen.height);
 		
 		// This takes the first MetricsManager without checking that one exists.
 		oPercistency = (MetricsManager)FindObjectsOfType (typeof(MetricsManager))[0];

@@ -17,7 +17,7 @@ public class SelectLevel : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		isDone = 0.1f;
-		loadingRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
+		loadingRect = new Rect(0, 0, Screen.width, Screen.height);
 	}
 
 	void OnGUI(){

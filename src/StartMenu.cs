@@ -23,7 +23,7 @@ public class StartMenu : MonoBehaviour {
 	
 	void Start(){
 		isDone = 0.1f;
-		loadingRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
+		loadingRect = new Rect(0, 0, Screen.width, Screen.height);
 		
 		//if it doesn't' exit unpack
 		if (FindObjectsOfType (typeof(MetricsManager)).Length > 0) {

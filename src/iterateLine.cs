@@ -187,12 +187,11 @@ public class iterateLine : MonoBehaviour
 	void Start()
 	{
 		fLastRecordAt = Time.fixedTime;
-		Object prefabBoss = Resources.Load("CameraController");
-		Instantiate(prefabBoss);
+		Instantiate(Resources.Load("CameraController"));
 		
-		victoryScreen = (VictoryScreen)Instantiate(victoryScreen);
+		victoryScreen = Instantiate(victoryScreen);
 		
-		pauseMenu = (PauseMenu)Instantiate(pauseMenu);
+		pauseMenu = Instantiate(pauseMenu);
 		pauseMenu.oBoss = this;
 		// There is one button per use, in fixed order: fast, slow, shield, boots, mask. The index
 		// is the screen slot, so uses of 1,1,1,0,0 give slot 0 chilli, 1 freeze and 2 shield.
