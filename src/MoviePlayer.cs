@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class MoviePlayer : MonoBehaviour
 {
-	public MoviePlayer()
-	{
-	}
-
 	// Use this for initialization
 	private void Start()
 	{

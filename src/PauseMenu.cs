@@ -9,10 +9,6 @@ public class PauseMenu : MonoBehaviour
 	public MetricsManager oPersistency;
 	public bool audioEnabled;
 	
-	public PauseMenu()
-	{
-	}
-	
 	// Use this for initialization
 	private void Start()
 	{

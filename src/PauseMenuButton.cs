@@ -26,7 +26,7 @@ public class PauseMenuButton : MonoBehaviour {
 		this.hit = Physics2D.Raycast(this.ray.origin, this.ray.direction, float.PositiveInfinity, this.uiMask);
 		if (this.hit)
 		{
-			base.SendMessageUpwards("ButtonPressed", this.hit.collider.gameObject.name);
+			SendMessageUpwards("ButtonPressed", this.hit.collider.gameObject.name);
 		}
 	}
 }
